@@ -19,6 +19,7 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static bool building;
         static float fixedTime;
+        internal static double clock;
         static HashSet<long> touching = new HashSet<long>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
@@ -40,7 +41,8 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            clock += (double)FrameTime * Time.timeScale;
+            Time.time = (float)clock;
             List<MonoBehaviour> live = Live(false);
             foreach (MonoBehaviour mb in live)
             {
@@ -77,14 +79,14 @@ namespace UnityEngine
             {
                 foreach (Coroutine c in mb.routines.ToArray())
                 {
-                    if (!c.stopped && Time.time >= c.resumeAt && !Step(mb, c))
+                    if (!c.stopped && Due(c) && !Step(mb, c))
                     {
                         mb.routines.Remove(c);
                     }
                 }
                 foreach (Coroutine c in mb.invokes.ToArray())
                 {
-                    if (Time.time >= c.resumeAt && mb.gameObject.activeInHierarchy)
+                    if (Due(c) && mb.gameObject.activeInHierarchy)
                     {
                         c.resumeAt += c.rate;
                         Send(mb, c.method);
@@ -115,6 +117,7 @@ namespace UnityEngine
             touching.Clear();
             fixedTime = 0;
             quit = false;
+            clock = 0;
             Time.time = 0;
             Time.deltaTime = 0;
             Time.timeScale = 1;
@@ -149,6 +152,9 @@ namespace UnityEngine
                 }
             }
         }
+
+        // Time is kept in double, so that a wait of whole frames ends on its frame.
+        static bool Due(Coroutine c) => clock >= c.resumeAt - 1e-6;
 
         static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.enabledFlag && mb.gameObject.activeInHierarchy;
 
@@ -246,7 +252,7 @@ namespace UnityEngine
                 Debug.LogException(e);
                 return false;
             }
-            c.resumeAt = Time.time + (c.routine.Current is WaitForSeconds w ? w.seconds : FrameTime / 2);
+            c.resumeAt = clock + (c.routine.Current is WaitForSeconds w ? w.seconds : FrameTime / 2);
             return !c.stopped;
         }
 
@@ -485,7 +491,7 @@ namespace UnityEngine
 
         internal static bool Serialized(FieldInfo f)
         {
-            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)

@@ -221,7 +221,7 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            invokes.Add(new Coroutine { method = methodName, resumeAt = Time.time + time, rate = repeatRate });
+            invokes.Add(new Coroutine { method = methodName, resumeAt = Engine.clock + time, rate = repeatRate });
         }
     }
 
@@ -229,7 +229,8 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal string method;
-        internal float resumeAt, rate;
+        internal double resumeAt;
+        internal float rate;
         internal bool stopped;
     }
 

@@ -23,14 +23,13 @@ public class BulletParentHolder : MonoBehaviour
             //If one is active then dont change anything
             if (childBullet.activeInHierarchy == false)
             {
-                // Only the last child in the array decides this, because each pass overwrites the
-                // flag.
                 stillActive = false;
             }
 
             else
             {
                 stillActive = true;
+                break;
             }
         }
 

@@ -23,6 +23,7 @@ public class SummonPlayerType : MonoBehaviour
         if (playerTypeList.Count != 0) 
         {
             GetRandomPlayerType();
+            StartCoroutine(DisableObject());
         }
         else // if the user has all the types already then dont spawn
         {

@@ -7,39 +7,30 @@ using Xunit;
 
 public class SavedDataTests
 {
-    static DataSaving Load(GameData inspector)
+    static GameData Reload()
     {
-        DataSaving saving = null;
-        SceneManager.Register("SaveTest", () =>
-        {
-            saving = new GameObject("DataSaving").AddComponent<DataSaving>();
-            saving.gameData = inspector;
-        });
-        SceneManager.LoadScene("SaveTest");
-        return saving;
+        Engine.Reset();
+        SceneManager.LoadScene("MenuScene");
+        return DataSaving.controller.gameData;
     }
 
     [Fact]
-    public void SaveDataWritesTheFileAwakeReadsItAndAnUnreadableFileKeepsTheInspectorValues()
+    public void SaveDataWritesTheFileAwakeReadsItAndAMissingOrUnreadableFileKeepsTheInspectorValues()
     {
-        Engine.Reset();
-        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-        string file = Path.Combine(Application.persistentDataPath, "playerInfo.dat");
+        Play.Load("MenuScene");
+        Assert.Equal(new[] { 2, 3, 4, 5, 6 }, Play.Data.playerTypeUnobtainedID);
+        Play.Data.highScore = 1234;
+        Play.Data.playerTypeObtainedID.Add(3);
+        DataSaving.controller.SaveData();
+        Assert.Contains("1234", Play.SavedFile);
 
-        DataSaving first = Load(new GameData { highScore = 7 });
-        Assert.Equal(7, first.gameData.highScore);
-        first.gameData.highScore = 1234;
-        first.gameData.playerTypeObtainedID.Add(3);
-        first.SaveData();
-        Assert.Contains("1234", File.ReadAllText(file));
+        GameData loaded = Reload();
+        Assert.Equal(1234, loaded.highScore);
+        Assert.Equal(new[] { 1, 3 }, loaded.playerTypeObtainedID);
 
-        Engine.Reset();
-        DataSaving second = Load(new GameData());
-        Assert.Equal(1234, second.gameData.highScore);
-        Assert.Equal(new[] { 3 }, second.gameData.playerTypeObtainedID);
-
-        File.WriteAllText(file, "not json");
-        Engine.Reset();
-        Assert.Equal(5, Load(new GameData { highScore = 5 }).gameData.highScore);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "playerInfo.dat"), "not json");
+        loaded = Reload();
+        Assert.Equal(0, loaded.highScore);
+        Assert.Equal(new[] { 1 }, loaded.playerTypeObtainedID);
     }
 }

@@ -19,7 +19,7 @@ public class EnemyTests
 
         enemy.TakeHealth(3);
         Play.Wait(Engine.FrameTime);
-        Assert.Equal(255, enemy.sV.eModel.GetComponent<SpriteRenderer>().color.g + 255);
+        Assert.Equal(0, enemy.sV.eModel.GetComponent<SpriteRenderer>().color.g);
         Play.Wait(0.15f);
         Assert.Equal(255, enemy.sV.eModel.GetComponent<SpriteRenderer>().color.g);
 
@@ -41,7 +41,8 @@ public class EnemyTests
         Play.Fight();
         Crow_Type02 second = Play.Spawn("Crow_Type02", 0, 13, 180).GetComponent<Crow_Type02>();
         Crow_Type02 third = Play.Spawn("Crow_Type03", 0, 13, 180).GetComponent<Crow_Type02>();
-        Play.Wait(3.05f);
+        second.minFlightTime = second.maxFlightTime = third.minFlightTime = third.maxFlightTime = 1;
+        Play.Wait(1.1f);
         foreach (Crow_Type02 crow in new[] { second, third })
         {
             Assert.Equal(1, crow.pathPart);

@@ -70,7 +70,11 @@ public class SpawnerTests
         Play.Get<ScoreScript>("ScriptHolder").DisplayScore(1000000);
         Play.Wait(Engine.FrameTime);
         outside.transform.position = new Vector3(12, 0, 0);
-        Play.Wait(2);
+        while (!Spawner.bossSpawned && Time.time < 5)
+        {
+            Play.Wait(Engine.FrameTime);
+        }
+        Play.Wait(Engine.FrameTime);
         Assert.Contains(Spawner.bossType, new[] { "CrowBoss_Type01", "CrowBoss_Type02" });
         Assert.Equal("BossMusic", Play.Music);
         Assert.True(outside == null);

@@ -86,7 +86,7 @@ namespace UnityEngine
                 }
                 foreach (Coroutine c in mb.invokes.ToArray())
                 {
-                    if (Due(c) && mb.gameObject.activeInHierarchy)
+                    if (Due(c))
                     {
                         c.resumeAt += c.rate;
                         Send(mb, c.method);
@@ -429,9 +429,8 @@ namespace UnityEngine
 
         // A copy of the whole hierarchy; serialized fields are copied, and references inside it
         // point at the copy's own objects.
-        internal static T Clone<T>(T original, Transform parent) where T : Object
+        internal static GameObject Clone(GameObject source, Transform parent)
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             bool wasBuilding = building;
             building = true;
@@ -447,7 +446,7 @@ namespace UnityEngine
             copy.transform.Attach(parent);
             building = wasBuilding;
             Sync(copy);
-            return (T)map[original];
+            return copy;
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)

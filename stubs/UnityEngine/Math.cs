@@ -38,7 +38,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
@@ -142,12 +141,7 @@ namespace UnityEngine
 
         public static float PingPong(float t, float length)
         {
-            float m = t % (length * 2);
-            if (m < 0)
-            {
-                m += length * 2;
-            }
-            return length - MathF.Abs(m - length);
+            return length - MathF.Abs(t % (length * 2) - length);
         }
     }
 
@@ -156,7 +150,7 @@ namespace UnityEngine
         static System.Random generator = new System.Random();
 
         // The maximum is left out.
-        public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
+        public static int Range(int min, int max) => generator.Next(min, max);
         public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
         public static float value => (float)generator.NextDouble();
 

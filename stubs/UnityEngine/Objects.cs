@@ -32,17 +32,16 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
             return Engine.Clone(original, parent);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            T copy = Engine.Clone(original, null);
-            Transform t = copy is GameObject go ? go.transform : ((Component)(Object)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
+            GameObject copy = Engine.Clone(original, null);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 

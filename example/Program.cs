@@ -66,6 +66,12 @@ public static class Program
                         go.GetComponent<Slider>().value = Number(words[2]);
                     }
                     break;
+                case "move":
+                    foreach (GameObject go in Named(words[1]).Where(g => g.activeInHierarchy))
+                    {
+                        go.transform.position = new Vector3(Number(words[2]), 0, Number(words[3]));
+                    }
+                    break;
                 case "wait":
                     Engine.Run(Number(words[1]));
                     Console.WriteLine(Status());
@@ -131,7 +137,7 @@ public static class Program
     static string Look(GameObject go)
     {
         Vector3 position = go.transform is RectTransform rect ? rect.anchoredPosition : go.transform.position;
-        List<string> parts = new List<string> { go.name, "active=" + go.activeInHierarchy, "position=" + position };
+        List<string> parts = new List<string> { go.name, "active=" + go.activeInHierarchy, "position=" + position, "rotation=" + go.transform.rotation.eulerAngles };
         if (go.GetComponent<Text>() is Text text)
         {
             parts.Add("text=\"" + text.text + "\"");
@@ -156,7 +162,11 @@ public static class Program
         {
             parts.Add("interactable=" + button.interactable);
         }
-        if (go.GetComponent<AudioSource>() is AudioSource audio)
+        if (go.GetComponent<Renderer>()?.material is Material material)
+        {
+            parts.Add("offset=" + material.mainTextureOffset);
+        }
+        foreach (AudioSource audio in go.GetComponents<AudioSource>())
         {
             parts.Add("clip=" + (audio.clip == null ? "-" : audio.clip.name) + " playing=" + audio.isPlaying);
         }

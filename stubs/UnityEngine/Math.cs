@@ -103,6 +103,20 @@ namespace UnityEngine
 
         internal Quaternion Inverse() => new Quaternion(-x, -y, -z, w);
 
+        // Degrees from 0 to 360, the angles Euler would take to make this rotation.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float ax = MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1));
+                float ay = MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+                float az = MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+                return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
+            }
+        }
+
+        static float Degrees(float radians) => (radians * 180f / MathF.PI + 360f) % 360f;
+
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(

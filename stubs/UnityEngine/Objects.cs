@@ -102,6 +102,19 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+            {
+                if (c is T match && !c.destroyed)
+                {
+                    found.Add(match);
+                }
+            }
+            return found.ToArray();
+        }
+
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T();

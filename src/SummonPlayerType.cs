@@ -16,9 +16,8 @@ public class SummonPlayerType : MonoBehaviour
     // Gets the list of Player Types the User does not have yet
     private void OnEnable()
     {
-        // This is the saved list object itself, so the removal below changes the save data even if
-        // the pick-up is never collected.
-        playerTypeList = DataSaving.controller.gameData.playerTypeUnobtainedID;
+        // A copy, so the chosen ID leaves the save data only when the pick-up is collected.
+        playerTypeList = new List<int>(DataSaving.controller.gameData.playerTypeUnobtainedID);
         obtainedPlayerTypID = 0;
         if (playerTypeList.Count != 0) 
         {
@@ -49,11 +48,9 @@ public class SummonPlayerType : MonoBehaviour
                 if (Random.value * 100 < 40)
                 {
                     obtainedPlayerTypID = playerTypeList[i];
-                    fakeLight.color = playerColoursArray[i];
-                    // The colour list must stay in step with the type list, since both are removed
-                    // at the same index.
+                    // The colour list holds every Player Type, ID 1 in the first slot
+                    fakeLight.color = playerColoursArray[obtainedPlayerTypID - 1];
                     playerTypeList.Remove(playerTypeList[i]);
-                    playerColoursArray.Remove(playerColoursArray[i]);
                     break;
                 }
             }
@@ -66,7 +63,7 @@ public class SummonPlayerType : MonoBehaviour
         if (other.tag == "Player")
         {
             DataSaving.controller.gameData.playerTypeObtainedID.Add(obtainedPlayerTypID);
-            // Writes the shared list back, which by now already lacks the chosen ID.
+            // Writes the copy back, which lacks the chosen ID.
             DataSaving.controller.gameData.playerTypeUnobtainedID = playerTypeList;
             gameObject.SetActive(false);
         }

@@ -86,6 +86,11 @@ public class Crow_Type02 : EnemyController
     {
         sV.eModel.SetActive(true);
         sV.currentHealth = sV.maxHealth;
+        // As in the base, the old path and firing loop stop unless the respawn delay runs.
+        if(!sV.isDead)
+        {
+            StopAllCoroutines();
+        }
         StartCoroutine(CrowPath());
         StartCoroutine(ShootFireball());
     }

@@ -104,6 +104,12 @@ public class EnemyController : MonoBehaviour
 
         sV.randomX = Random.Range(-5, 5);
         transform.position = new Vector3(sV.randomX, 0, 13);
+        // Stops the old firing loop so only one runs; during the respawn delay none runs, and
+        // DelayRespawn must go on to end the death.
+        if(!sV.isDead)
+        {
+            StopAllCoroutines();
+        }
         StartCoroutine(ShootFireball());
     }
 

@@ -78,9 +78,9 @@ public class EnemySpawner : MonoBehaviour
 
     public void EnemySpawnController()
     {
-        // Past 40000, reaching the milestone adds 10000 and holds new crow waves until the screen
-        // clears. For example, 42500 becomes 52500.
-        if(mileStone > 40000 && scoreScript.totalScore >= mileStone)
+        // From 40000, reaching the milestone adds 10000 and holds new crow waves until the screen
+        // clears. For example, 40000 becomes 50000, then 60000 and 70000.
+        if(mileStone >= 40000 && scoreScript.totalScore >= mileStone)
         {
             mileStone += 10000;
             waitForWave = true;
@@ -241,8 +241,10 @@ public class EnemySpawner : MonoBehaviour
             }
         }
 
-        if(waitForWave)
+        else if(waitForWave)
         {
+            // Runs only without a boss, whose block above already destroys the crows that leave
+            // and zeroes the count, so no crow is counted twice.
             foreach(GameObject e in enemyArray)
             {
                 if(e != null)

@@ -103,11 +103,11 @@ public class MenuController : MonoBehaviour
 
     public void PauseGame()
     {
-        // The flag flips even when player select is open and nothing else changes.
-        isPaused = !isPaused;
-
+        // The flag flips only when player select is closed, so it follows what the screen shows.
         if(selectMenu.selectingPlayer == false)
         {
+            isPaused = !isPaused;
+
             // Pauses the game, pops up the menu panel and changes the music.
             if(isPaused == true)
             {

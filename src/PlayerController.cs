@@ -47,10 +47,10 @@ public class PlayerController : MonoBehaviour
         }
         
         // Faster/Back to Normal Game
-        if (Input.GetKeyDown(KeyCode.Alpha8) && Input.GetKeyDown(KeyCode.Alpha9))
+        if (Input.GetKey(KeyCode.Alpha8) && Input.GetKeyDown(KeyCode.Alpha9))
         {
-            // Both keys must go down in the same frame; the ship is also retagged so it cannot be
-            // hit while the game runs three times faster.
+            // Holding 8 and pressing 9 retags the ship so it cannot be hit while the game runs
+            // three times faster.
             gameObject.tag = "EnemyReset";
             Time.timeScale = 3;
         }
@@ -88,6 +88,7 @@ public class PlayerController : MonoBehaviour
         }
 
         // reset the Attack Pick Up so you cant stack it 
+        attackController.StopAllCoroutines();
         attackController.ResetAttack();
         StartCoroutine(IsSpawnning());
     }

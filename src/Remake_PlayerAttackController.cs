@@ -114,15 +114,14 @@ public class Remake_PlayerAttackController : MonoBehaviour
             }
 
         }
-        // Only cleared when the loop ends; StopAllCoroutines from another special attack skips
-        // this line.
+        // Cleared when the loop ends; special attacks one and six also clear it, since their
+        // StopAllCoroutines skips this line.
         isType5_SpecialAttack = false;
     }
     // Length Of Time of the Shoot Attack
     public IEnumerator PickupLength(float length)
     {
-        // A later ResetAttack clears this flag early, but the timer still runs and resets again
-        // when it ends.
+        // A lost health stops this timer along with ResetAttack, so it never resets a later pick-up.
         usingPickUp = true;
         yield return new WaitForSeconds(length);
         ResetAttack();
@@ -163,6 +162,7 @@ public class Remake_PlayerAttackController : MonoBehaviour
         // Stopping coroutines also cancels the auto-fire burst and any earlier PickupLength, so
         // the new attack's timer is the only one left.
         StopAllCoroutines();
+        isType5_SpecialAttack = false;
         objectPooling.objectToMake = bulletTypeArray[(int)bullet.playerBullet_Type03];
         flareType = bulletTypeArray[(int)bullet.missileFlare];
         flaresPerRate = 0.1f;
@@ -216,6 +216,7 @@ public class Remake_PlayerAttackController : MonoBehaviour
     public virtual void SpecialAttack_Six()
     {
         StopAllCoroutines();
+        isType5_SpecialAttack = false;
         fireRate = 0.5f;
         bulletPerRate = 1;
         objectPooling.objectToMake = bulletTypeArray[(int)bullet.playerBullet_Type06];

@@ -36,6 +36,24 @@ public class EnemyTests
     }
 
     [Fact]
+    public void ACrowResetOverAndOverKeepsOneFiringLoop()
+    {
+        // The ship is tagged as the 8 and 9 keys tag it, so no stray fireball hits it.
+        Play.Fight().tag = "EnemyReset";
+        GameObject crow = Play.Spawn("Crow_Type01", 0, 13, 180);
+        Play.Wait(Engine.FrameTime);
+        for (int i = 0; i < 3; i++)
+        {
+            crow.transform.position = new Vector3(0, 0, -15);
+            Play.Wait(0.1f);
+        }
+        crow.GetComponent<EnemyController>().sV.moveSpeed = 0;
+        crow.transform.position = new Vector3(0, 0, -8);
+        Play.Wait(3.05f);
+        Assert.Single(Play.Active("Fireball(Clone)"), fireball => fireball.transform.position.z > -13);
+    }
+
+    [Fact]
     public void CrowsTwoAndThreeSlideTowardTheirSides()
     {
         Play.Fight();

@@ -47,10 +47,10 @@ public class SpawnerTests
         Play.Fight();
         Spawner.calledForBoss = true;
         Spawner.currentlySpawned = 1;
-        Play.Set(Spawner, "mileStone", 42500);
-        Play.Get<ScoreScript>("ScriptHolder").DisplayScore(42500);
+        Play.Set(Spawner, "mileStone", 40000);
+        Play.Get<ScoreScript>("ScriptHolder").DisplayScore(40000);
         Play.Wait(Engine.FrameTime);
-        Assert.Equal(52500, Play.Field<int>(Spawner, "mileStone"));
+        Assert.Equal(50000, Play.Field<int>(Spawner, "mileStone"));
         Assert.True(Play.Field<bool>(Spawner, "waitForWave"));
 
         GameObject crow = Play.Spawn("Crow_Type01", 0, 13, 180);
@@ -59,6 +59,20 @@ public class SpawnerTests
         Play.Wait(3 * Engine.FrameTime);
         Assert.True(crow == null);
         Assert.False(Play.Field<bool>(Spawner, "waitForWave"));
+
+        // The next milestone is the one SpawnChance knows, and a crow leaving during a boss is
+        // counted once.
+        Spawner.currentlySpawned = 1;
+        Play.Get<ScoreScript>("ScriptHolder").DisplayScore(10000);
+        Play.Wait(Engine.FrameTime);
+        Assert.Equal(5, Play.Field<int>(Spawner, "maxSpawn"));
+        Spawner.bossSpawned = true;
+        crow = Play.Spawn("Crow_Type01", 0, 13, 180);
+        Play.Wait(Engine.FrameTime);
+        crow.transform.position = new Vector3(12, 0, 0);
+        Play.Wait(3 * Engine.FrameTime);
+        Assert.True(crow == null);
+        Assert.Equal(0, Spawner.currentlySpawned);
     }
 
     [Fact]

@@ -35,6 +35,14 @@ public class SpecialAttackTests
         Input.Press(KeyCode.E);
         Play.Wait(Engine.FrameTime);
         Assert.Equal("PlayerBullet_Type02", attack.objectPooling.objectToMake.name);
+
+        // Special attack one taken while five's flares still come fires its own flares.
+        Play.Spawn("Type5", 6, 1);
+        Play.Wait(0.5f);
+        int flares = Play.Active("MissileFlare(Clone)").Length;
+        Play.Spawn("Type1", 6, 1);
+        Play.Wait(0.5f);
+        Assert.True(Play.Active("MissileFlare(Clone)").Length > flares);
     }
 
     [Fact]

@@ -121,7 +121,8 @@ public class Remake_PlayerAttackController : MonoBehaviour
     // Length Of Time of the Shoot Attack
     public IEnumerator PickupLength(float length)
     {
-        // A lost health stops this timer along with ResetAttack, so it never resets a later pick-up.
+        // Losing health stops this timer before ResetAttack, so it never resets a later
+        // pick-up.
         usingPickUp = true;
         yield return new WaitForSeconds(length);
         ResetAttack();

@@ -144,7 +144,7 @@ public class CrowBoss_Type02 : CrowBoss_Type01
     IEnumerator RandomSpawnPosition()
     {
         // One feather from a random gun point each bulletDelay.
-        GameObject gunPoint = gunPointArray[(Random.Range(0, gunPointArray.Length))];
+        GameObject gunPoint = gunPointArray[Random.Range(0, gunPointArray.Length)];
         // Uses the overload that takes the type instead of setting objectToMake.
         GameObject obj = sV.objectPooling.GetPoolObject(sV.bulletType);
         if (obj != null)

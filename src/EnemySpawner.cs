@@ -263,7 +263,7 @@ public class EnemySpawner : MonoBehaviour
 
             if(currentlySpawned == 0)
             {
-                waitForWave = false;;
+                waitForWave = false;
             }
         }
     }

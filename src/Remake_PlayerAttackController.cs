@@ -106,7 +106,7 @@ public class Remake_PlayerAttackController : MonoBehaviour
                         missileFlare = flareObj.GetComponent<MissileFlare_Type03>();
                         // Random.Range with ints leaves out the upper bound, so each missile takes
                         // -1.5 or 1.5.
-                        missileFlare.xPos = xPos[Random.Range(0, 2)];
+                        missileFlare.xPos = xPos[Random.Range(0, xPos.Length)];
                     }
                     flareObj.SetActive(true); // Spawn Bullet
                 }  
